@@ -19,7 +19,7 @@ namespace wellaRia.Controllers
         readonly JrService _jrService = new JrService();
         readonly ApiService _apiService = new ApiService();
 
-        readonly IKHealthDemon _view;
+        readonly Views.IKHealthDemon _view;
         CancellationTokenSource _cts;
 
         string Ymd => _view.Date.ToString("yyyyMMdd");
@@ -198,7 +198,7 @@ namespace wellaRia.Controllers
             _view.SetProgress(e);
         }
 
-        public KHealthDemonController(IKHealthDemon view)
+        public KHealthDemonController(Views.IKHealthDemon view)
         {
             view.SetController(this);
             _view = view;

@@ -1,3 +1,4 @@
+using CommonLib.Databases;
 using System.Data;
 
 namespace wellaRia.Models

@@ -1,3 +1,4 @@
+using CommonLib.Databases;
 using System;
 using System.Data;
 

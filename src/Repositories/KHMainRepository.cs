@@ -22,14 +22,13 @@ namespace wellaRia.Repositories
         /// Assembles one KHealthMain from a single JrModel, section by section, stopping at the
         /// first section that fails to load or validate.
         /// </summary>
-        private class KHealthMainCreator
+        internal class KHealthMainCreator
         {
             private readonly JrModel jr;
             private readonly ValidationDelegate validation;
 
             /// <summary>
-            /// All section repositories are created per record; the three that take hMainRepository
-            /// reach the shared lookup repositories it exposes.
+            /// All section repositories are created per record.
             /// </summary>
             public KHealthMainCreator(KHMainRepository hMainRepository, JrModel jr, ValidationDelegate validation)
             {
@@ -37,12 +36,12 @@ namespace wellaRia.Repositories
                 this.validation = validation;
 
                 organizationRepository = new KHOrganizationRepository();
-                patientRepository = new KHPatientRepository(hMainRepository);
+                patientRepository = new KHPatientRepository();
                 encounterRepository = new KHEncounterRepository();
-                authorRepository = new KHAuthorRepository(hMainRepository);
+                authorRepository = new KHAuthorRepository();
                 conditionRepository = new KHConditionRepository();
-                mediReqRepository = new KHMedicationRequestRepository(hMainRepository);
-                observationRepository = new KHObservationRepository(hMainRepository);
+                mediReqRepository = new KHMedicationRequestRepository();
+                observationRepository = new KHObservationRepository();
             }
 
             #region Repositories
@@ -163,7 +162,7 @@ namespace wellaRia.Repositories
                 if (string.IsNullOrEmpty(enc.Id))
                     return InvokeValidation("encounter-id 누락");
 
-                if (string.IsNullOrEmpty(enc.Ymd))
+                if (string.IsNullOrEmpty(enc.StartDate))
                     return InvokeValidation("encounter-ymd 누락");
 
                 if (string.IsNullOrEmpty(enc.CareType))
@@ -331,7 +330,7 @@ namespace wellaRia.Repositories
             {
                 return SetData(nameof(SetMediRequests), () =>
                 {
-                    kHealthMain.MediRequests = mediReqRepository.GetMediRequests(jr.Saup, jr.Auto);
+                    kHealthMain.MediRequests = mediReqRepository.GetMediRequests(jr.Saup, jr.Auto, jr.Ymd);
                     return ValidMediRequests();
                 });
             }
@@ -340,9 +339,16 @@ namespace wellaRia.Repositories
             {
                 return SetData(nameof(SetObservations), () =>
                 {
-                    // The validation delegate is also handed to the observation repository, so it
-                    // may report its own message before ValidObservation runs.
-                    kHealthMain.Observations = observationRepository.GetObservations(jr, validation);
+                    // The observation repository throws its own check ("검사 미완료"), which is
+                    // reported like the checks below.
+                    try
+                    {
+                        kHealthMain.Observations = observationRepository.GetObservations(jr);
+                    }
+                    catch (System.ComponentModel.DataAnnotations.ValidationException ex)
+                    {
+                        return InvokeValidation(ex.Message);
+                    }
                     return ValidObservation();
                 });
             }
@@ -598,13 +604,13 @@ namespace wellaRia.Repositories
                 if (jr == null)
                 {
                     //이미 접수된 데이터가 없는 경우
-                    kHealthDtlRepository.UpdateWaitToComplete(kd.Auto, null, null, "", Enumerable.Empty<string>());
+                    kHealthDtlRepository.UpdateWaitToComplete(kd.Auto, null, null, Enumerable.Empty<string>());
                     continue;
                 }
 
                 await PostAPI(jr, (jsonString, res, accessionNumbers) =>
                 {
-                    kHealthDtlRepository.UpdateWaitToComplete(kd.Auto, jr, res, jsonString, accessionNumbers);
+                    kHealthDtlRepository.UpdateWaitToComplete(kd.Auto, jr, res, accessionNumbers);
                 });
             }
             return true;

@@ -9,3 +9,19 @@ namespace wellaRia.Validations
     /// </summary>
     public delegate void ValidationDelegate(DataValidation validation);
 }
+
+namespace wellaRia.Validations
+{
+    /// <summary>
+    /// The message of a failed check on one section of the record.
+    /// </summary>
+    public class DataValidation
+    {
+        public DataValidation(string message)
+        {
+            Message = message;
+        }
+
+        public string Message { get; }
+    }
+}

@@ -1,4 +1,3 @@
-using CommonLib.Messages;
 using wellaRia.Models;
 using wellaRia.Services;
 
