@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the program on this machine with the stand-ins: builds it, loads the clinic's database
-# stand-in, puts the clinic's ini beside the program and runs it with Mono (under Xvfb where there
-# is no display).
+# stand-in, starts the health-record API stand-in (records go to khealth-store/), puts the clinic's
+# ini beside the program and runs it with Mono (under Xvfb where there is no display).
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -10,6 +10,10 @@ for tool in mono xvfb-run mysqld; do
 done
 dotnet build wellaRia.slnx -nologo -v q
 stubs/db/load.sh
+if ! (exec 3<>/dev/tcp/127.0.0.1/18090) 2>/dev/null; then
+  mono stubs/KHealthApi/bin/Debug/net48/KHealthApi.exe "$PWD/khealth-store" &
+  sleep 1
+fi
 out=src/bin/Debug/net48
 cp stubs/db/clinic.ini "$out/"
 cd "$out"

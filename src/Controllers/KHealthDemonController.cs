@@ -162,16 +162,16 @@ namespace wellaRia.Controllers
                                 failCount++;
                             },
                             _cts.Token);
-
-                        // Counts are reported to cpm only after the last record of a saup; the
-                        // counts are cumulative across the whole run.
-                        if (data.IsLastSaup)
-                        {
-                            _lstRepository.SaveCPM(Program.CurrentYKiho, Ymd, successCount, failCount);
-                        }
                     }, manually))
                 {
                     break;
+                }
+
+                // Counts are reported to cpm only after the last record of a saup, whether that
+                // record was sent or not; the counts are cumulative across the whole run.
+                if (data.IsLastSaup)
+                {
+                    _lstRepository.SaveCPM(Program.CurrentYKiho, Ymd, successCount, failCount);
                 }
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using wellaRia.Controllers;
 using wellaRia.Models;
@@ -27,7 +28,14 @@ namespace wellaRia.Views
             RowHeadersVisible = false,
         };
 
+        private readonly Timer scheduleTimer = new Timer { Interval = 30 * 1000 };
+
         private KHealthDemonController controller;
+
+        /// <summary>
+        /// The day of the last scheduled run, so that it runs once a day.
+        /// </summary>
+        private DateTime scheduledDay;
 
         public KHealthDemonForm()
         {
@@ -44,11 +52,27 @@ namespace wellaRia.Views
 
             btnRun.Click += async (s, e) => await controller.Run(true);
             btnCancel.Click += (s, e) => controller.CancelSend();
+            scheduleTimer.Tick += async (s, e) => await CheckSchedule(DateTime.Now);
 
             new KHealthDemonController(this);
+            scheduleTimer.Start();
         }
 
-        public DataGridView Grid => grid;
+        /// <summary>
+        /// Once a day at the stored running time: sends the stored send date, as a scheduled run.
+        /// </summary>
+        public async Task CheckSchedule(DateTime now)
+        {
+            var runningTime = Program.BaselistRepository.GetRunningDate();
+            if (scheduledDay == now.Date || now.Hour != runningTime.Hour || now.Minute != runningTime.Minute)
+            {
+                return;
+            }
+
+            scheduledDay = now.Date;
+            Date = Program.BaselistRepository.GetSendDate();
+            await controller.Run(false);
+        }
 
         public bool IsPending
         {

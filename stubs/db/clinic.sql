@@ -157,7 +157,8 @@ CREATE TABLE ch (
 INSERT INTO ch (ch_auto, ch_gdauto, ch_jrauto, ch_jyauto, ch_chart, ch_ymd, ch_gubun, ch_dup, ch_yscode, ch_myung, ch_submyung, ch_values, ch_jungsang) VALUES
 (1, 1, 1, 3, '00000001', '{D2}', '03', 1, 'CBC', '일반혈액검사', 'CBC', '정상', '정상'),
 (2, 0, 1, 4, '00000001', '{D2}', '04', 2, 'CXR', '흉부 X-선 촬영', '', '', ''),
-(3, 2, 5, 6, '00000005', '{D2}', '03', 1, 'GLU', '혈당검사', '공복혈당', '', '70-110 mg/dL');
+(3, 2, 5, 6, '00000005', '{D2}', '03', 1, 'GLU', '혈당검사', '공복혈당', '', '70-110 mg/dL'),
+(4, 0, 5, 8, '00000005', '{D2}', '04', 2, 'CXR', '흉부 X-선 촬영', '', '', '');
 
 CREATE TABLE la{M} (
   la_auto bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -180,7 +181,7 @@ CREATE TABLE ak (
   ak_chart varchar(8) NOT NULL,
   ak_accessnumber varchar(30) NOT NULL
 );
-INSERT INTO ak (ak_jrauto, ak_jyauto, ak_chart, ak_accessnumber) VALUES (1, 4, '00000001', 'ACC{D2}001');
+INSERT INTO ak (ak_jrauto, ak_jyauto, ak_chart, ak_accessnumber) VALUES (1, 4, '00000001', 'ACC{D2}001'), (5, 8, '00000005', 'ACC{D2}002');
 
 CREATE TABLE breport (
   bp_auto bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -189,7 +190,7 @@ CREATE TABLE breport (
   bp_chart varchar(8) NOT NULL,
   bp_result text NOT NULL
 );
-INSERT INTO breport (bp_jrauto, bp_jyauto, bp_chart, bp_result) VALUES (1, 4, '00000001', '양측 폐야 깨끗함. 특이소견 없음.');
+INSERT INTO breport (bp_jrauto, bp_jyauto, bp_chart, bp_result) VALUES (1, 4, '00000001', '양측 폐야 깨끗함. 특이소견 없음.'), (5, 8, '00000005', '심비대 소견 없음.');
 
 -- ---------------------------------------------------------------- jinryo01 (saup 01)
 USE jinryo01;
@@ -271,7 +272,8 @@ INSERT INTO jy{M} (jy_auto, jy_jrauto, jy_ymd, jy_yuhyung, jy_jinchal, jy_dup, j
 (4, 1, '{D2}', '00', '01', 4, 'CXR', '흉부 X-선 촬영', '', '05', '1', 1, 1, 1),
 (5, 2, '{D2}', '00', '01', 1, 'AMX', '아목시실린', '3TID', '03', '2', 1.5, 3, 5),
 (6, 5, '{D2}', '00', '01', 1, 'GLU', '혈당검사', '', '02', '1', 1, 1, 1),
-(7, 3, '{D2}', '00', '01', 1, 'INJ1', '', '1QD', '04', '1', 100, 1, 1);
+(7, 3, '{D2}', '00', '01', 1, 'INJ1', '', '1QD', '04', '1', 100, 1, 1),
+(8, 5, '{D2}', '00', '01', 2, 'CXR', '흉부 X-선 촬영', '', '05', '1', 1, 1, 1);
 
 -- ---------------------------------------------------------------- cpm (central)
 USE cpm;

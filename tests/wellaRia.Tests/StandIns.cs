@@ -1,7 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using CommonLib.Databases;
+using KHealthApi;
 using wellaRia;
 using Xunit;
 
@@ -54,10 +60,93 @@ namespace wellaRia.Tests
             }
         }
 
+        static KHealthApiServer api;
+
+        /// <summary>
+        /// The health-record API stand-in, started once; its tokens last a second, so that each
+        /// test that waits that long fetches a new one.
+        /// </summary>
+        public static KHealthApiServer Api
+        {
+            get
+            {
+                if (api == null)
+                {
+                    var config = KHealthApiConfig.Load(Path.Combine(Root, "stubs", "KHealthApi", "config.json"));
+                    config.TokenSeconds = 1;
+                    api = new KHealthApiServer(config, Path.Combine(Path.GetTempPath(), "khealth-store-tests"));
+                    api.Start();
+                }
+                return api;
+            }
+        }
+
+        public static string[] Records => Directory.GetFiles(Api.RecordsDir).Select(Path.GetFileName).OrderBy(f => f).ToArray();
+
+        static Form uiHost;
+
+        /// <summary>
+        /// Runs a test of a shown window on one thread with a message loop, as the program runs its
+        /// windows.
+        /// </summary>
+        public static void OnUiThread<T>(Func<T> create, Func<T, Task> test) where T : Form
+        {
+            if (uiHost == null)
+            {
+                var ready = new ManualResetEventSlim();
+                var thread = new Thread(() =>
+                {
+                    uiHost = new Form();
+                    _ = uiHost.Handle;
+                    ready.Set();
+                    Application.Run();
+                }) { IsBackground = true };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                ready.Wait();
+            }
+
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            uiHost.BeginInvoke(new Action(async () =>
+            {
+                var form = create();
+                try
+                {
+                    form.Show();
+                    await test(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                form.Close();
+                done.Set();
+            }));
+            Assert.True(done.Wait(TimeSpan.FromMinutes(2)), "the window's test did not end");
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
         public static void Start()
         {
             Bash("stubs/db/load.sh");
             Program.LoadSetup(Path.Combine(Root, "stubs", "db", "clinic.ini"));
+        }
+
+        /// <summary>
+        /// Also empties the API stand-in's store and lets its last token expire.
+        /// </summary>
+        public static void StartWithApi()
+        {
+            Start();
+            foreach (var file in Directory.GetFiles(Api.StoreDir, "*.json", SearchOption.AllDirectories))
+            {
+                File.Delete(file);
+            }
+            System.Threading.Thread.Sleep(1100);
         }
     }
 }
