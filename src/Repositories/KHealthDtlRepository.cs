@@ -81,7 +81,7 @@ $@"
             // one column name either way.
             var sql = Program.Setup.ConnectionInfo.IsMariaDB ? "wj_csuname wj_suname" : "wj_suname";
 
-            string query = $@"SELECT kd_saup, kd_chart, kd_ymd, kd_weibgu, kd_yuhyung, kd_jinchal, kd_wait, {sql}
+            string query = $@"SELECT kd_auto, kd_saup, kd_chart, kd_ymd, kd_weibgu, kd_yuhyung, kd_jinchal, kd_wait, {sql}
 FROM {Table}
 INNER JOIN wj
 ON kd_chart = wj_chart

@@ -16,6 +16,9 @@ namespace wellaRia.Views
         private readonly DateTimePicker dtpDate = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(12, 14), Width = 120 };
         private readonly Button btnRun = new Button { Text = "전송", Location = new Point(142, 12), Width = 80 };
         private readonly Button btnCancel = new Button { Text = "취소", Location = new Point(228, 12), Width = 80, Enabled = false };
+        private readonly Button btnSetting = new Button { Text = "설정", Location = new Point(332, 12), Width = 76 };
+        private readonly Button btnLst = new Button { Text = "전송내역", Location = new Point(414, 12), Width = 76 };
+        private readonly Button btnDtl = new Button { Text = "전송상세", Location = new Point(496, 12), Width = 76 };
         private readonly ProgressBar progressBar = new ProgressBar { Location = new Point(12, 46), Width = 560 };
         private readonly Label lblProgress = new Label { Location = new Point(12, 74), Width = 560 };
         private readonly DataGridView grid = new DataGridView
@@ -48,10 +51,13 @@ namespace wellaRia.Views
             grid.Columns.Add("Status", "상태");
             grid.Columns.Add("Reason", "사유");
             grid.Columns["Reason"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            Controls.AddRange(new Control[] { dtpDate, btnRun, btnCancel, progressBar, lblProgress, grid });
+            Controls.AddRange(new Control[] { dtpDate, btnRun, btnCancel, btnSetting, btnLst, btnDtl, progressBar, lblProgress, grid });
 
             btnRun.Click += async (s, e) => await controller.Run(true);
             btnCancel.Click += (s, e) => controller.CancelSend();
+            btnSetting.Click += (s, e) => new KHealthSettingForm().ShowDialog(this);
+            btnLst.Click += (s, e) => new LstForm().Show(this);
+            btnDtl.Click += (s, e) => new DtlForm(controller).Show(this);
             scheduleTimer.Tick += async (s, e) => await CheckSchedule(DateTime.Now);
 
             new KHealthDemonController(this);

@@ -108,7 +108,13 @@ namespace wellaRia.Tests
 
             StandIns.OnUiThread(() => new KHealthDemonForm(), async form =>
             {
-                await form.CheckSchedule(Program.BaselistRepository.GetRunningDate());
+                var runningTime = Program.BaselistRepository.GetRunningDate();
+                form.Date = DateTime.Today;
+                await form.CheckSchedule(runningTime.AddMinutes(1));
+                Assert.Equal(DateTime.Today, form.Date);
+
+                await form.CheckSchedule(runningTime);
+                Assert.Equal(DateTime.Today.AddDays(-1), form.Date);
                 Assert.Equal(7, form.Controls.OfType<DataGridView>().Single().Rows.Count);
             });
 
