@@ -84,6 +84,7 @@ namespace wellaRia.Tests
         public static string[] Records => Directory.GetFiles(Api.RecordsDir).Select(Path.GetFileName).OrderBy(f => f).ToArray();
 
         static Form uiHost;
+        static Thread uiThread;
 
         /// <summary>
         /// Runs a test of a shown window on one thread with a message loop, as the program runs its
@@ -91,18 +92,18 @@ namespace wellaRia.Tests
         /// </summary>
         public static void OnUiThread<T>(Func<T> create, Func<T, Task> test) where T : Form
         {
-            if (uiHost == null)
+            if (uiHost == null || !uiThread.IsAlive)
             {
                 var ready = new ManualResetEventSlim();
-                var thread = new Thread(() =>
+                uiThread = new Thread(() =>
                 {
                     uiHost = new Form();
                     _ = uiHost.Handle;
                     ready.Set();
                     Application.Run();
                 }) { IsBackground = true };
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
+                uiThread.SetApartmentState(ApartmentState.STA);
+                uiThread.Start();
                 ready.Wait();
             }
 
