@@ -8,7 +8,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 export PATH="$PWD/stubs/cmd:$PATH"
 for tool in mono xvfb-run mysqld; do
-  command -v $tool >/dev/null 2>&1 || { apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete mariadb-server xvfb fonts-nanum; break; }
+  command -v $tool >/dev/null 2>&1 || { apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete mariadb-server xvfb xauth fonts-nanum; break; }
 done
 dotnet build wellaRia.slnx -nologo -v q
 stubs/db/load.sh

@@ -111,7 +111,7 @@ namespace wellaRia.Views
         /// </summary>
         public void SetProgress(KHMainProgressArgs e)
         {
-            progressBar.Value = Math.Min(100, e.Per);
+            progressBar.Value = e.Per;
             var chart = e.Jr?.Chart ?? e.Kd?.Chart;
             lblProgress.Text = $"[{e.ProgressType}] {e.CurrentCount}/{e.TotalCount} {chart} {e.Jr?.Suname}";
 

@@ -1,4 +1,6 @@
 using System.ComponentModel.DataAnnotations;
+using System.IO;
+using CommonLib.Databases;
 using System.Linq;
 using System.Threading.Tasks;
 using wellaRia.Database;
@@ -39,6 +41,23 @@ namespace wellaRia.Tests
             Assert.Equal("샘플내과의원", Program.SaupSetup["01"].Sangho);
             Assert.True(TableManager.Exists("cs2002", "khealth_lst"));
             Assert.True(TableManager.Exists("cs2002", "khealth_dtl"));
+        }
+
+        [Fact]
+        public async Task StartOnAMySqlServerConnectsThroughTheOdbcString()
+        {
+            var ini = Path.Combine(Path.GetTempPath(), "clinic-mysql.ini");
+            File.WriteAllText(ini, File.ReadAllText(Path.Combine(StandIns.Root, "stubs", "db", "clinic.ini")).Replace("05=4", "05=1"));
+
+            Program.LoadSetup(ini);
+
+            Assert.False(Program.Setup.ConnectionInfo.IsMariaDB);
+            using (var db = DbUtils.CreateCs2002())
+            {
+                Assert.IsType<MySqlDB>(db);
+            }
+            Assert.Equal("12345678", Program.CurrentYKiho);
+            Assert.Equal("홍길동", (await Build(1)).Patient.Suname);
         }
 
         [Fact]
