@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CommonLib.Extensions;
 using wellaRia.Libs;
 using wellaRia.Models;
 
