@@ -63,8 +63,9 @@ namespace wellaRia.Tests
         static KHealthApiServer api;
 
         /// <summary>
-        /// The health-record API stand-in, started once; its tokens last a second, so that each
-        /// test that waits that long fetches a new one.
+        /// The health-record API stand-in, started once on a port of its own (the start command's
+        /// may be listening on the settings' one) with the program's three addresses pointed at
+        /// it; its tokens last a second, so that each test that waits that long fetches a new one.
         /// </summary>
         public static KHealthApiServer Api
         {
@@ -74,6 +75,11 @@ namespace wellaRia.Tests
                 {
                     var config = KHealthApiConfig.Load(Path.Combine(Root, "stubs", "KHealthApi", "config.json"));
                     config.TokenSeconds = 1;
+                    config.Prefix = "http://127.0.0.1:18091/";
+                    foreach (var name in new[] { "TOKEN_URL", "SEND_URL", "KHEALTH_URL" })
+                    {
+                        Properties.Settings.Default[name] = ((string)Properties.Settings.Default[name]).Replace("http://127.0.0.1:18090/", config.Prefix);
+                    }
                     api = new KHealthApiServer(config, Path.Combine(Path.GetTempPath(), "khealth-store-tests"));
                     api.Start();
                 }
