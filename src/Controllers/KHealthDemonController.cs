@@ -224,22 +224,28 @@ namespace wellaRia.Controllers
 
             IsRunning = true;
 
-            // When CanSendData refuses, only the old error cleanup runs.
-            if (_lstService.CanSendData(Ymd, manually))
+            try
             {
-                try
+                // When CanSendData refuses, only the old error cleanup runs.
+                if (_lstService.CanSendData(Ymd, manually))
                 {
-                    _view.ClearGrid();
-                    await SendData(manually);
-                }
-                catch (OperationCanceledException)
-                {
+                    try
+                    {
+                        _view.ClearGrid();
+                        await SendData(manually);
+                    }
+                    catch (OperationCanceledException)
+                    {
 
+                    }
                 }
+
+                KHealthErrRepository.Instance.DeleteOlderThanTwoWeeksData();
             }
-
-            KHealthErrRepository.Instance.DeleteOlderThanTwoWeeksData();
-            IsRunning = false;
+            finally
+            {
+                IsRunning = false;
+            }
 
             if (manually)
             {
@@ -287,9 +293,11 @@ namespace wellaRia.Controllers
                 catch (OperationCanceledException)
                 {
                 }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
-
-            IsRunning = false;
         }
 
         /// <summary>

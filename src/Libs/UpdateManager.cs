@@ -29,9 +29,10 @@ namespace wellaRia.Libs
             {
                 Directory.CreateDirectory(DeletedFilesDir);
             }
-            // A millisecond timestamp is appended so repeated moves of the same name do not
-            // collide. For example, a.dll becomes a.dll20240101093000123.
-            return Path.Combine(DeletedFilesDir, string.Format("{0}{1:yyyyMMddHHmmssfff}", fileName, DateTime.Now));
+            // A millisecond timestamp and a new guid are appended so moves of the same name do not
+            // collide, even within one millisecond. For example, a.dll becomes
+            // a.dll20240101093000123 followed by the guid's 32 digits.
+            return Path.Combine(DeletedFilesDir, string.Format("{0}{1:yyyyMMddHHmmssfff}{2:N}", fileName, DateTime.Now, Guid.NewGuid()));
         }
 
         /// <summary>
@@ -128,7 +129,7 @@ namespace wellaRia.Libs
         private void RestartKHealth()
         {
             var appLocation = Assembly.GetExecutingAssembly().Location;
-            var args = string.Join(" ", Environment.GetCommandLineArgs().Skip(1));
+            var args = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(arg => $"\"{arg}\""));
             var p = new Process();
             var ps = p.StartInfo;
             ps.UseShellExecute = false;
@@ -136,8 +137,8 @@ namespace wellaRia.Libs
             ps.FileName = "cmd";
             ps.Verb = "runas";
             // choice /t 3 waits about 3 seconds so this process can exit first. The empty "" is
-            // the window title for start. The original arguments are passed on with -auto_update
-            // added.
+            // the window title for start. The original arguments are passed on, each in quotes,
+            // with -auto_update added.
             ps.Arguments = $@"/c choice /t 3 /d y & start """" ""{appLocation}"" {args} -auto_update";
             p.Start();
         }

@@ -62,6 +62,6 @@ public class DoctorModel
     /// </summary>
     public DoctorModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }

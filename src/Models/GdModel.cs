@@ -88,6 +88,6 @@ public class GdModel
     /// </summary>
     public GdModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }

@@ -121,6 +121,6 @@ public class JrModel
     /// </summary>
     public JrModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }

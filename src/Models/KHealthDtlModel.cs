@@ -32,7 +32,7 @@ public class KHealthDtlModel
 
     public KHealthDtlModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }
 

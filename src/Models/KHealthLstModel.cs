@@ -23,6 +23,6 @@ public class KHealthLstModel
 
     public KHealthLstModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }

@@ -66,6 +66,6 @@ public class LaModel
     /// </summary>
     public LaModel(IDataReader dr)
     {
-        DataReaderEx.SetProperties(this, dr);
+        dr.SetProperties(this);
     }
 }

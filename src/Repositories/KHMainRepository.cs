@@ -481,9 +481,8 @@ namespace wellaRia.Repositories
 
             var patient = hhMain.Patient;
             var pAddress = patient.Address;
-            // pAddress is dereferenced on the left side, so a null address throws even though the
-            // right side guards with "?.".
-            pAddress.Text = (pAddress?.Text ?? "").ReplaceMiddleCharsToStars();
+            if (pAddress != null)
+                pAddress.Text = (pAddress.Text ?? "").ReplaceMiddleCharsToStars();
 
             var pTelecoms = patient.Telecom;
             if (pTelecoms?.Count > 0)

@@ -115,8 +115,6 @@ namespace CommonLib.Databases
             }
         }
 
-        public static void SetProperties(object model, IDataReader dr) => dr.SetProperties(model);
-
         internal static object Convert(object value, Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;

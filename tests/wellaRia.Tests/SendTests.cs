@@ -69,6 +69,26 @@ namespace wellaRia.Tests
         }
 
         [Fact]
+        public async Task ADatabaseErrorEndsTheRunOrTheResendAndTheNextOneGoes()
+        {
+            await view.Controller.Run(true);
+            var kds = new KHealthDtlRepository().GetWaitModels();
+            var jr = $"jinryo01.jr{StandIns.D2.Substring(0, 6)}";
+            Cs2002($"RENAME TABLE {jr} TO jinryo01.jr_away");
+
+            await Assert.ThrowsAnyAsync<Exception>(() => view.Controller.Run(true));
+            Assert.False(view.IsPending);
+            await Assert.ThrowsAnyAsync<Exception>(() => view.Controller.Resend(kds));
+            Assert.False(view.IsPending);
+
+            Cs2002($"RENAME TABLE jinryo01.jr_away TO {jr}");
+            Cs2002("UPDATE ch SET ch_values = '95' WHERE ch_auto = 3");
+            await view.Controller.Resend(kds);
+            Assert.Equal("성공", view.Statuses[5]);
+            Assert.DoesNotContain("데이터가 전송중입니다.!!", view.Messages);
+        }
+
+        [Fact]
         public async Task WrongAccountStopsThePassWithTheTokenError()
         {
             Program.BaselistRepository.SaveUser(new User { Id = "clinic01", Pw = "wrong" });

@@ -87,6 +87,23 @@ namespace wellaRia.Tests
         }
 
         [Fact]
+        public void FilesHeldOpenForReadingAreCompressedAndComeBack()
+        {
+            var original = Path.Combine(folder, "notice.txt");
+            File.WriteAllText(original, "공지");
+            using (File.OpenRead(original))
+            {
+                GZipUtils.CompressFile(original, original + ".gz");
+            }
+            using (File.OpenRead(original + ".gz"))
+            {
+                GZipUtils.DecompressFile(original + ".gz", Path.Combine(folder, "back.txt"));
+            }
+
+            Assert.Equal("공지", File.ReadAllText(Path.Combine(folder, "back.txt")));
+        }
+
+        [Fact]
         public void HiraEncryptedResidentNumberComesOutInTheRecord()
         {
             var encrypted = new clsCryption().encryptToHiraEncryption(Properties.Settings.Default.ENC_KEY, "8001011234567 ");

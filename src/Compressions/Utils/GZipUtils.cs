@@ -59,7 +59,7 @@ namespace wellaRia.Compressions.Utils
         /// </summary>
         public static void CompressFile(string originalFileName, string compressedFileName)
         {
-            using (var sourceStream = File.Open(originalFileName, FileMode.Open))
+            using (var sourceStream = File.OpenRead(originalFileName))
             using (var originalFileStream = File.Create(compressedFileName))
             using (var gZipStream = new GZipStream(originalFileStream, CompressionMode.Compress))
             {
@@ -69,7 +69,7 @@ namespace wellaRia.Compressions.Utils
 
         public static void DecompressFile(string compressedFileName, string decompressedFileName)
         {
-            using (var sourceStream = File.Open(compressedFileName, FileMode.Open))
+            using (var sourceStream = File.OpenRead(compressedFileName))
             using (var decompressedStream = File.Create(decompressedFileName))
             using (var gZipStream = new GZipStream(sourceStream, CompressionMode.Decompress))
             {
