@@ -18,39 +18,39 @@ namespace wellaRia.Encryptions
 
         private static string EncKey => Properties.Settings.Default.ENC_KEY;
 
-        private static string DecryptValueFromHIRA(string Value)
+        private static string DecryptValueFromHIRA(string value)
         {
             // DllRef returns null if the DLL or class is missing, which makes the dynamic call
             // below fail at runtime.
             dynamic crypt = DllRef("cspClickCryptCSharp.dll", "clsCryption");
 
             // This one encrypted value is mapped to "" without calling into the DLL.
-            if (Value?.Trim() == "UgW4A4Ub6Y6Za/wUBVeXKg==")
+            if (value?.Trim() == "UgW4A4Ub6Y6Za/wUBVeXKg==")
             {
                 return "";
             }
             else
             {
-                return crypt.decryptFromHiraEncryption(EncKey, Value, Application.StartupPath);
+                return crypt.decryptFromHiraEncryption(EncKey, value, Application.StartupPath);
             }
         }
 
-        private static dynamic DllRef(string dllName, string className, params object[] Agu)
+        private static dynamic DllRef(string dllName, string className, params object[] args)
         {
-            var PATH = Application.StartupPath + @"\" + dllName;
-            if (!File.Exists(PATH))
+            var path = Application.StartupPath + @"\" + dllName;
+            if (!File.Exists(path))
             {
                 return null;
             }
 
-            var assembly = Assembly.LoadFile(PATH);
+            var assembly = Assembly.LoadFile(path);
             if (assembly == null)
             {
                 return null;
             }
-            var exportType = assembly.GetExportedTypes();
+            var exportedTypes = assembly.GetExportedTypes();
             Type targetType = null;
-            foreach (var item in exportType)
+            foreach (var item in exportedTypes)
             {
                 // The class name match ignores case and takes the first exported type that
                 // matches.
@@ -65,7 +65,7 @@ namespace wellaRia.Encryptions
                 return null;
             }
 
-            var instance = Activator.CreateInstance(targetType, Agu);
+            var instance = Activator.CreateInstance(targetType, args);
             return instance;
         }
 
@@ -121,17 +121,17 @@ namespace wellaRia.Encryptions
             return str;
         }
 
-        public static string DecryptValue(string Value)
+        public static string DecryptValue(string value)
         {
             if (Setup.EncType == EncryptType.Hira)
             {
-                var decrypted = DecryptValueFromHIRA(Value);
+                var decrypted = DecryptValueFromHIRA(value);
                 // The decrypted value is cut to its first 13 characters.
                 return decrypted.Left(13);
             }
             else
             {
-                return Value;
+                return value;
             }
         }
     }

@@ -43,8 +43,8 @@ namespace wellaRia.Libs
         {
             if(Directory.Exists(DeletedFilesDir))
             {
-                var dirToAlive = new DirectoryInfo(DeletedFilesDir);
-                foreach(var file in dirToAlive.GetFiles())
+                var deletedFilesDir = new DirectoryInfo(DeletedFilesDir);
+                foreach(var file in deletedFilesDir.GetFiles())
                 {
                     try
                     {

@@ -123,7 +123,7 @@ namespace wellaRia.Repositories
                 return false;
             }
 
-            private bool ValidOrganiztion()
+            private bool ValidOrganization()
             {
                 var org = kHealthMain.Organization;
 
@@ -286,7 +286,7 @@ namespace wellaRia.Repositories
                 return SetData(nameof(SetOrganization), () =>
                 {
                     kHealthMain.Organization = organizationRepository.GetOrganization(jr.Saup);
-                    return ValidOrganiztion();
+                    return ValidOrganization();
                 });
             }
 

@@ -62,14 +62,14 @@ namespace wellaRia.Repositories {
       chList.ForEach(ch => {
         JkModel jkModel = _jkRepository.GetModel(ch.Yscode, ch.Ymd);
         string accessionNumber = new AkRepository().GetAccessionNumberByChModel(ch);
-        string valueByODService = new BreportRepository().GetResultByChModel(ch);
+        string reportResult = new BreportRepository().GetResultByChModel(ch);
 
         KHObservation observation = new KHObservation {
           Ymd = ch.Ymd,
           Category = "Radiology",
           Code = string.IsNullOrWhiteSpace(jkModel?.Ycode) ? ch.Yscode : jkModel.Ycode,
           Name = ch.Myung,
-          Value = valueByODService,
+          Value = reportResult,
           AccessionNumber = accessionNumber
         };
         observations.Add(observation);

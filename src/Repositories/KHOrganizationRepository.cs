@@ -31,14 +31,14 @@ namespace wellaRia.Repositories {
       HHAddress address = GetAddress(setup);
       List<HHTelecom> telecoms = GetTelecoms(setup);
 
-      KHOrganization oganization = new KHOrganization {
+      KHOrganization organization = new KHOrganization {
         Yoyangkiho = setup.Yoyangkiho,
         Sangho = setup.Sangho,
         Address = address,
         Telecoms = telecoms
       };
 
-      return oganization;
+      return organization;
     }
   }
 }

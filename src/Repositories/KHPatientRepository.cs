@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace wellaRia.Repositories {
   public class KHPatientRepository {
-    private readonly WjRepository _WjRepository = new WjRepository();
+    private readonly WjRepository _wjRepository = new WjRepository();
 
     private List<HHTelecom> GetTelecoms(WjModel wj) {
       HHTelecomCollection telecoms = new HHTelecomCollection();
@@ -26,7 +26,7 @@ namespace wellaRia.Repositories {
     }
 
     public KHPatient GetPatient(string chart) {
-      WjModel wj = _WjRepository.GetModel(chart);
+      WjModel wj = _wjRepository.GetModel(chart);
       List<HHTelecom> telecoms = GetTelecoms(wj);
 
       KHPatient patient = new KHPatient {

@@ -21,16 +21,16 @@ namespace wellaRia.Repositories
         /// </summary>
         public List<LaModel> GetLabListByChModel(ChModel ch)
         {
-            string laNantu = "la" + ch.Ymd.Left(6);
+            string laTbl = "la" + ch.Ymd.Left(6);
 
             var result = new List<LaModel>();
 
-            if (!TableManager.Exists(Database, laNantu))
+            if (!TableManager.Exists(Database, laTbl))
             {
                 return result;
             }
 
-            string query = $@"SELECT la_subcode, la_submyung, la_values, la_jungsang FROM {laNantu}
+            string query = $@"SELECT la_subcode, la_submyung, la_values, la_jungsang FROM {laTbl}
 " + $"WHERE la_chauto = {ch.Auto}" +
 $@"
 AND la_dc <> '1' ORDER BY la_dup";

@@ -14,7 +14,7 @@ namespace wellaRia.Repositories
         /// <summary>
         /// The second cache holds drug code lists keyed by date.
         /// </summary>
-        private readonly CacheManager<List<string>> cacheManager2 = new CacheManager<List<string>>();
+        private readonly CacheManager<List<string>> drugYsCodesCacheManager = new CacheManager<List<string>>();
 
         public YsRepository()
         {
@@ -54,7 +54,7 @@ WHERE ys_code = '{code.SqlString()}'";
         /// </summary>
         public List<string> GetDrugYsCodes(string ymd)
         {
-            if (cacheManager2.TryGetCache(ymd, out var value))
+            if (drugYsCodesCacheManager.TryGetCache(ymd, out var value))
             {
                 return value;
             }
@@ -72,12 +72,11 @@ AND (ys_jungji = '' OR ys_jungji > '{ymd.SqlString()}')";
 
                 while (dr.Read())
                 {
-                    var value2 = new YsModel(dr);
-                    result.Add(value2.Code);
+                    result.Add(new YsModel(dr).Code);
                 }
                 // The returned list is the cached instance itself, so changing it also changes
                 // what later callers receive.
-                cacheManager2.AddCache(ymd, result);
+                drugYsCodesCacheManager.AddCache(ymd, result);
 
                 return result;
             }

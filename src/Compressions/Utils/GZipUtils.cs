@@ -60,8 +60,8 @@ namespace wellaRia.Compressions.Utils
         public static void CompressFile(string originalFileName, string compressedFileName)
         {
             using (var sourceStream = File.OpenRead(originalFileName))
-            using (var originalFileStream = File.Create(compressedFileName))
-            using (var gZipStream = new GZipStream(originalFileStream, CompressionMode.Compress))
+            using (var compressedFileStream = File.Create(compressedFileName))
+            using (var gZipStream = new GZipStream(compressedFileStream, CompressionMode.Compress))
             {
                 sourceStream.CopyTo(gZipStream);
             }
