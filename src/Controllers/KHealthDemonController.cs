@@ -45,7 +45,7 @@ namespace wellaRia.Controllers
 
                 // The token message appears only on manual runs; scheduled runs just log the
                 // error.
-                if (ex.ErrorType == "TokenError" & manually)
+                if (ex.ErrorType == "TokenError" && manually)
                 {
                     _view.ShowMessage($"인증에 실패했습니다. 계정 정보를 확인하세요.\n\n오류내용:\n{ex.Message}");
                 }
@@ -216,7 +216,7 @@ namespace wellaRia.Controllers
             {
                 if (manually)
                 {
-                    _view.ShowMessage($"데이터가 전송중입니다.!!");
+                    _view.ShowMessage("데이터가 전송중입니다.!!");
                 }
 
                 return;
@@ -279,24 +279,22 @@ namespace wellaRia.Controllers
         {
             if (IsRunning)
             {
-                _view.ShowMessage($"데이터가 전송중입니다.!!");
+                _view.ShowMessage("데이터가 전송중입니다.!!");
                 return;
             }
 
             IsRunning = true;
 
+            try
             {
-                try
-                {
-                    await _Resend(kds);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    IsRunning = false;
-                }
+                await _Resend(kds);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                IsRunning = false;
             }
         }
 

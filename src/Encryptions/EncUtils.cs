@@ -65,8 +65,7 @@ namespace wellaRia.Encryptions
                 return null;
             }
 
-            var instance = Activator.CreateInstance(targetType, args);
-            return instance;
+            return Activator.CreateInstance(targetType, args);
         }
 
         private static string EscapeSqlLiteral(string value)
@@ -110,15 +109,13 @@ namespace wellaRia.Encryptions
 
         public static string DecryptSql(string decodStr)
         {
-            var str = decodStr;
             // When values are not encrypted in SQL, the column is selected as-is with the same
             // alias, so callers get the same column shape either way.
             if (Setup.EncType == EncryptType.Sql)
             {
                 return DecryptOnlySql(decodStr);
             }
-            str += $" AS {decodStr} ";
-            return str;
+            return $"{decodStr} AS {decodStr} ";
         }
 
         public static string DecryptValue(string value)

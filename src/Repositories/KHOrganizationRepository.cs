@@ -4,8 +4,6 @@ using System.Linq;
 
 namespace wellaRia.Repositories {
   public class KHOrganizationRepository {
-    private delegate void AddTelecomDelegate(string value, string system);
-
     private HHAddress GetAddress(SaupSetup setup) {
       return new HHAddress {
         Text = setup.HospJuso,

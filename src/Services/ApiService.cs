@@ -81,7 +81,6 @@ namespace wellaRia.Services
         {
             var json = JsonConvert.SerializeObject(khMain);
             await RestfulAPI.Post(Properties.Settings.Default.KHEALTH_URL, json, null, default(CancellationToken));
-            return;
         }
 
         public async Task<KHealthMain> ConvertJrToDto(JrModel jr, bool checkValidate = true)

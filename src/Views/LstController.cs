@@ -21,9 +21,7 @@ namespace wellaRia.Views
 
         internal void Search()
         {
-            var repo = new KHealthLstRepository();
-            var models =  repo.GetModels(Symd, Eymd);
-            view.DisplayList(models);
+            view.DisplayList(new KHealthLstRepository().GetModels(Symd, Eymd));
         }
     }
 }
