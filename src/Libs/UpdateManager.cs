@@ -43,8 +43,8 @@ namespace wellaRia.Libs
         {
             if(Directory.Exists(DeletedFilesDir))
             {
-                var deletedFilesDir = new DirectoryInfo(DeletedFilesDir);
-                foreach(var file in deletedFilesDir.GetFiles())
+                var directory = new DirectoryInfo(DeletedFilesDir);
+                foreach(var file in directory.GetFiles())
                 {
                     try
                     {
