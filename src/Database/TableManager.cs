@@ -1,7 +1,7 @@
 using CommonLib.Databases;
 using CommonLib.Logs;
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 
 namespace wellaRia.Database
 {
@@ -9,16 +9,16 @@ namespace wellaRia.Database
     {
         /// <summary>
         /// Caches only positive lookups, so a table that is missing is checked again on each call
-        /// until it appears.
+        /// until it appears. A manual send and the week-old send look tables up at the same time.
         /// </summary>
-        static Dictionary<string, bool> tableExistsDict = null;
+        static ConcurrentDictionary<string, bool> tableExistsDict = null;
 
-        static Dictionary<string, bool> TableExistsDict { 
+        static ConcurrentDictionary<string, bool> TableExistsDict { 
             get
             {
                 if (tableExistsDict == null)
                 {
-                    tableExistsDict = new Dictionary<string, bool>();
+                    tableExistsDict = new ConcurrentDictionary<string, bool>();
                 }
 
                 return tableExistsDict;
