@@ -14,10 +14,8 @@ namespace wellaRia.Views
     /// The khealth_dtl rows of a date range with the patient's name; selected rows are resent
     /// through the main window's controller.
     /// </summary>
-    public class DtlForm : Form, IDtl
+    public class DtlForm : DateRangeForm, IDtl
     {
-        private readonly DateTimePicker dtpStart = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(12, 14), Width = 110 };
-        private readonly DateTimePicker dtpEnd = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(130, 14), Width = 110 };
         private readonly CheckBox chkWait = new CheckBox { Text = "대기만", Location = new Point(250, 14), Width = 70 };
         private readonly DataGridView grid = new DataGridView
         {
@@ -47,21 +45,6 @@ namespace wellaRia.Views
             grid.Columns.Add("Wait", "대기");
             grid.Columns["Wait"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             Controls.AddRange(new Control[] { dtpStart, dtpEnd, chkWait, btnSearch, btnResend, grid });
-
-            StartDate = DateTime.Today.AddDays(-7);
-            EndDate = DateTime.Today;
-        }
-
-        public DateTime StartDate
-        {
-            get => dtpStart.Value.Date;
-            set => dtpStart.Value = value;
-        }
-
-        public DateTime EndDate
-        {
-            get => dtpEnd.Value.Date;
-            set => dtpEnd.Value = value;
         }
 
         public bool IsWait => chkWait.Checked;

@@ -9,10 +9,8 @@ namespace wellaRia.Views
     /// <summary>
     /// The khealth_lst rows of a date range, newest first.
     /// </summary>
-    public class LstForm : Form, ILst
+    public class LstForm : DateRangeForm, ILst
     {
-        private readonly DateTimePicker dtpStart = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(12, 14), Width = 110 };
-        private readonly DateTimePicker dtpEnd = new DateTimePicker { Format = DateTimePickerFormat.Short, Location = new Point(130, 14), Width = 110 };
         private readonly DataGridView grid = new DataGridView
         {
             Location = new Point(12, 46),
@@ -37,22 +35,7 @@ namespace wellaRia.Views
             grid.Columns.Add("SendDate", "전송일시");
             grid.Columns["SendDate"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             Controls.AddRange(new Control[] { dtpStart, dtpEnd, btnSearch, grid });
-
-            StartDate = DateTime.Today.AddDays(-7);
-            EndDate = DateTime.Today;
             controller = new LstController(this);
-        }
-
-        public DateTime StartDate
-        {
-            get => dtpStart.Value.Date;
-            set => dtpStart.Value = value;
-        }
-
-        public DateTime EndDate
-        {
-            get => dtpEnd.Value.Date;
-            set => dtpEnd.Value = value;
         }
 
         public void Search()
